@@ -45,10 +45,11 @@ public class LevelSelectCamera : MonoBehaviour
 		{
 			m_timeLerpedSoFar += Time.deltaTime;
 			// With a 5 second lerp the camera is placed at the fraction elapsed/5 of the way each
-			// frame, until the elapsed time passes 5.
+			// frame; the frame that passes 5 places it at the anchor.
 			if (m_timeLerpedSoFar > m_timeToLerp)
 			{
 				m_lerpingToAnchor = false;
+				transform.position = m_cameraAnchor;
 			}
 			else
 			{

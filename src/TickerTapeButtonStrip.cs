@@ -204,8 +204,8 @@ public class TickerTapeButtonStrip
             case State.RollingOut:
                 m_rollTimer = Mathf.Max(m_rollTimer - dt, 0.0f);
                 // Height grows linearly from 0 to the full height as the timer drains. A zero
-                // timeToRollOut divides by zero here.
-                float pctToDesired = 1.0f - (m_rollTimer / m_timeToRollOut);
+                // timeToRollOut goes straight to the full height.
+                float pctToDesired = (m_timeToRollOut > 0.0f) ? 1.0f - (m_rollTimer / m_timeToRollOut) : 1.0f;
                 m_tapeSprite.SetSize(m_origSize.x, m_origSize.y * pctToDesired);
                 if (m_rollTimer <= 0.0f)
                 {
@@ -243,7 +243,7 @@ public class TickerTapeButtonStrip
                 break;
             case State.RollingIn:
                 m_rollTimer = Mathf.Max(m_rollTimer - dt, 0.0f);
-                float pctToHidden = m_rollTimer / m_timeToRollIn;
+                float pctToHidden = (m_timeToRollIn > 0.0f) ? m_rollTimer / m_timeToRollIn : 0.0f;
                 m_tapeSprite.SetSize(m_origSize.x, m_origSize.y * pctToHidden);
                 if (m_rollTimer <= 0.0f)
                 {

@@ -149,7 +149,7 @@ public class UIMeter
                 m_fillTimer = Mathf.Max(m_fillTimer - dt, 0.0f);
                 // Interpolates from the original start to the target. With a start of 0.2, a
                 // target of 0.8 and half the time gone, the fill shows 0.5.
-                float pctThrough = 1.0f - (m_fillTimer / m_currPctFillTimeMax);
+                float pctThrough = (m_currPctFillTimeMax > 0.0f) ? 1.0f - (m_fillTimer / m_currPctFillTimeMax) : 1.0f;
                 float startPercent = m_originalPercentShown;
                 float toPercent = m_percentFull;
                 float fillNow = Mathf.Lerp(startPercent, toPercent, pctThrough);

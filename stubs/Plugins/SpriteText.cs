@@ -1,0 +1,5 @@
+// Stand-in for the UI kit's text control.
+public class SpriteText : UIKitControl
+{
+	public string Text = "";
+}
