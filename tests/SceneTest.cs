@@ -29,6 +29,16 @@ public abstract class SceneTest : IDisposable
 		return m_scene.Describe();
 	}
 
+	protected void Tap(string buttonName)
+	{
+		Assert.True(m_scene.Tap(buttonName), buttonName + " takes no tap");
+	}
+
+	protected static T Make<T>(string name) where T : Component, new()
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
 	public void Dispose()
 	{
 		if (m_scene != null)
