@@ -175,7 +175,7 @@ public class MapScene
 		return store.gameObject;
 	}
 
-	static T Make<T>(string name) where T : Component, new()
+	public static T Make<T>(string name) where T : Component, new()
 	{
 		return new GameObject(name).AddComponent<T>();
 	}
@@ -203,7 +203,7 @@ public class MapScene
 		return button;
 	}
 
-	static TCaption Caption<TCaption, TButton>(string name, MonoBehaviour script, string method, Transform parent)
+	public static TCaption Caption<TCaption, TButton>(string name, MonoBehaviour script, string method, Transform parent)
 		where TCaption : CaptionButtonBase<TButton>, new() where TButton : UIButton, new()
 	{
 		TCaption caption = new TCaption();
@@ -249,20 +249,22 @@ public class MapScene
 		}
 	}
 
-	// Taps the named button, then plays a frame. Says so when the tap does nothing.
+	// Taps the named button, then plays a frame. The top screen covers the buttons of the screens
+	// beneath it. Says so when the tap does nothing.
 	public bool Tap(string buttonName)
 	{
 		bool tapped = false;
 		foreach (UIButton button in UnityEngine.Object.FindObjectsOfType(typeof(UIButton)))
 		{
-			if (!tapped && button.name == buttonName)
+			bool covered = button.scriptWithMethodToInvoke is UIScreen && button.scriptWithMethodToInvoke != TopScreen();
+			if (!tapped && !covered && button.name == buttonName)
 			{
 				tapped = button.Tap();
 			}
 		}
 		if (!tapped)
 		{
-			Console.WriteLine("(" + buttonName + ": no such button is shown and enabled)");
+			Console.WriteLine("(" + buttonName + ": no such button is shown, enabled and uncovered)");
 		}
 		Step(1);
 		return tapped;
@@ -287,13 +289,15 @@ public class MapScene
 		return m_screens.GetTopScreen();
 	}
 
-	// The top screen, where the camera and ship are, and every shown text, button and sprite.
+	// The top screen, where the camera and ship are, the loaded level, and every shown text, button and
+	// sprite.
 	public string Describe()
 	{
 		StringBuilder text = new StringBuilder();
 		UIScreen top = TopScreen();
 		text.AppendLine("top screen: " + (top ? top.GetType().Name : "none") +
-						"   camera " + Camera.mainCamera.transform.position + "   ship " + m_ship.transform.position);
+						"   camera " + Camera.mainCamera.transform.position + "   ship " + m_ship.transform.position +
+						(Application.loadedLevelName != null ? "   level " + Application.loadedLevelName : ""));
 		foreach (UIKitControl control in UnityEngine.Object.FindObjectsOfType(typeof(UIKitControl)))
 		{
 			if (!control.IsVisible())

@@ -96,6 +96,14 @@ public class GenericDialogBox : UIScreen
 		}
 	}
 
+	/// <summary>
+	/// The dialog is modal: the back key does not reach the screens beneath it.
+	/// </summary>
+	public override bool HandleSystemEvent(SystemEvent evt)
+	{
+		return evt is SystemEvent_BackButtonPressed;
+	}
+
 	void OnButton0Hit()
 	{
 		OnButtonHit(0);

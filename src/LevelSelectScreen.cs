@@ -68,11 +68,6 @@ public class LevelSelectScreen : UIScreen
 		PlayLevel(1);
 	}
 
-	void OnLevel2Hit()
-	{
-		PlayLevel(2);
-	}
-
 	void PlayLevel(int index)
 	{
 		Application.LoadLevel(m_star.m_levelData[index].m_levelToLoad);

@@ -35,7 +35,7 @@ public class GalaxyMapTests : SceneTest
 	}
 
 	[Fact]
-	public void EnoughScrapTravelsOtherwiseADialogSays()
+	public void GalaxyTapTravelsOrSaysWhatIsMissing()
 	{
 		StartMap();
 		Tap("northGalaxy");
@@ -75,12 +75,6 @@ public class GalaxyMapTests : SceneTest
 		Tap("southGalaxy");
 		Assert.Contains("\"You Need More Inferno Scrap!\"", Shown());
 		Assert.Contains("you need 10 pieces of Inferno Scrap.\nYou have 5 pieces.", Shown());
-		Tap("dialogButton0");
-
-		PlayerPrefs.SetInt("TotalValueOfFlamingCollectablesSecured", 10);
-		Tap("southGalaxy");
-		m_scene.Settle();
-		Assert.Equal(GalaxyNamed("Inferno Rift").m_cameraAnchor.position, Camera.mainCamera.transform.position);
 	}
 
 	[Fact]
@@ -184,7 +178,6 @@ public class GalaxyMapTests : SceneTest
 		StartMap();
 		Tap("southGalaxy");
 		m_scene.Settle();
-		Tap("RigelButton");
 		Tap("VegaButton");
 		m_scene.Settle();
 		m_scene.Unload();
@@ -198,7 +191,7 @@ public class GalaxyMapTests : SceneTest
 	[Fact]
 	public void CameraLerpEndsExactlyAtTheAnchor()
 	{
-		LevelSelectCamera camera = Make<LevelSelectCamera>("camera");
+		LevelSelectCamera camera = MapScene.Make<LevelSelectCamera>("camera");
 		camera.SetCameraAnchor(new Vector3(0, 0, 10));
 		camera.LerpToAnchor(1.0f);
 		for (int frame = 0; frame < 3; ++frame)

@@ -26,15 +26,14 @@ public class GameStartTests : SceneTest
 
 		Tap("shop");
 		Assert.IsType<StoreScreen>(m_scene.TopScreen());
-		Assert.Contains("levelPackStatus: \"BUY!\"", Shown());
 	}
 
 	[Fact]
 	public void BackKeyAndAppPauseGoDownTheScreensUntilOneHandlesThem()
 	{
 		StartMap();
-		RecordingScreen beneath = Make<RecordingScreen>("beneath");
-		RecordingScreen top = Make<RecordingScreen>("top");
+		RecordingScreen beneath = MapScene.Make<RecordingScreen>("beneath");
+		RecordingScreen top = MapScene.Make<RecordingScreen>("top");
 		m_scene.m_screens.PushScreen(beneath);
 		m_scene.m_screens.PushScreen(top);
 

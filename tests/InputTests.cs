@@ -23,7 +23,7 @@ public class InputTests : SceneTest
 
 	static InputRecorder Listen(GameInputManager.eInputContext context)
 	{
-		InputRecorder recorder = Make<InputRecorder>("player");
+		InputRecorder recorder = MapScene.Make<InputRecorder>("player");
 		GameInputListener listener = recorder.gameObject.AddComponent<GameInputListener>();
 		listener.m_gameObject = recorder.gameObject;
 		listener.m_function = "OnInput";
@@ -46,6 +46,8 @@ public class InputTests : SceneTest
 		Assert.Null(recorder.m_firstTouch);
 
 		recorder.gameObject.SetActiveRecursively(false);
+		m_scene.Step(2);
+		Application.LoadLevel("Terra-1");
 		m_scene.Step(2);
 		Assert.Equal(2, recorder.m_calls);
 	}

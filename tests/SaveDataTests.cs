@@ -64,9 +64,9 @@ public class SaveDataTests : SceneTest
 	[Fact]
 	public void SpawnPointKeepsItsPlaneAndPlacesTheCamera()
 	{
-		Camera.mainCamera = Make<Camera>("MainCamera");
+		Camera.mainCamera = MapScene.Make<Camera>("MainCamera");
 		CameraScrolling scrolling = Camera.mainCamera.gameObject.AddComponent<CameraScrolling>();
-		SpawnPoint spawn = Make<SpawnPoint>("spawn");
+		SpawnPoint spawn = MapScene.Make<SpawnPoint>("spawn");
 		spawn.m_spawnPointName = "Ledge_A";
 		spawn.transform.position = new Vector3(4, 5, 6);
 		spawn.transform.eulerAngles = new Vector3(0, 90, 0);

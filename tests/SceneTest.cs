@@ -34,11 +34,6 @@ public abstract class SceneTest : IDisposable
 		Assert.True(m_scene.Tap(buttonName), buttonName + " takes no tap");
 	}
 
-	protected static T Make<T>(string name) where T : Component, new()
-	{
-		return new GameObject(name).AddComponent<T>();
-	}
-
 	public void Dispose()
 	{
 		if (m_scene != null)

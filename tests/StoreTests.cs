@@ -39,6 +39,10 @@ public class StoreTests : SceneTest
 		OpenStore();
 		Tap("levelPack");
 		Assert.Contains("dialogTitle: \"Connecting...\"", Shown());
+		// The dialog is modal: neither the back key nor the store's own buttons get past it.
+		m_scene.Back();
+		Assert.False(m_scene.Tap("storeBack"));
+		Assert.IsType<GenericDialogBox>(m_scene.TopScreen());
 		m_scene.Step(30);
 		Assert.IsType<StoreScreen>(m_scene.TopScreen());
 		Assert.Contains("levelPackStatus: \"BUY!\"", Shown());

@@ -5,7 +5,7 @@ public class WidgetTests : SceneTest
 {
 	static SimpleSprite Sprite(float width, float height)
 	{
-		SimpleSprite sprite = Make<SimpleSprite>("sprite");
+		SimpleSprite sprite = MapScene.Make<SimpleSprite>("sprite");
 		sprite.SetSize(width, height);
 		return sprite;
 	}
@@ -17,14 +17,6 @@ public class WidgetTests : SceneTest
 		meter.m_meterSprite = Sprite(100, 10);
 		meter.SetState(UIMeter.State.Hidden);
 		return meter;
-	}
-
-	static T Caption<T, TButton>() where T : CaptionButtonBase<TButton>, new() where TButton : UIButton, new()
-	{
-		T caption = new T();
-		caption.m_button = Make<TButton>("button");
-		caption.m_caption = Make<SpriteText>("caption");
-		return caption;
 	}
 
 	[Fact]
@@ -88,8 +80,12 @@ public class WidgetTests : SceneTest
 		StartMap();
 		TickerTapeButtonStrip strip = new TickerTapeButtonStrip();
 		strip.m_tapeSprite = Sprite(200, 40);
-		strip.m_captionButtons = new CaptionButton[] { Caption<CaptionButton, UIButton>(), Caption<CaptionButton, UIButton>() };
-		strip.m_captionToggles = new CaptionToggleButton[] { Caption<CaptionToggleButton, UIStateToggleBtn>() };
+		strip.m_captionButtons = new CaptionButton[]
+		{
+			MapScene.Caption<CaptionButton, UIButton>("first", null, null, null),
+			MapScene.Caption<CaptionButton, UIButton>("second", null, null, null),
+		};
+		strip.m_captionToggles = new CaptionToggleButton[] { MapScene.Caption<CaptionToggleButton, UIStateToggleBtn>("toggle", null, null, null) };
 		return strip;
 	}
 

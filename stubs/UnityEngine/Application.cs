@@ -42,6 +42,10 @@ namespace UnityEngine
 		{
 			isEditor = false;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		}
+
+		internal static void LeaveLevel()
+		{
 			s_levelToLoad = null;
 			loadedLevelName = null;
 		}

@@ -23,7 +23,7 @@ namespace UnityEngine
 			{
 				SendIfLive(behaviour, "Awake", false);
 			}
-			s_pending.Clear();
+			s_pending.RemoveRange(0, starting.Count);
 			foreach (MonoBehaviour behaviour in starting)
 			{
 				SendIfLive(behaviour, "OnEnable", true);
@@ -59,7 +59,7 @@ namespace UnityEngine
 			Time.realtimeSinceStartup = 0.0f;
 		}
 
-		// Destroys every object in the scene, as leaving it does. PlayerPrefs are kept.
+		// Destroys every object in the scene, and its level, as leaving it does. PlayerPrefs are kept.
 		public static void UnloadScene()
 		{
 			foreach (GameObject gameObject in s_gameObjects.ToArray())
@@ -71,6 +71,7 @@ namespace UnityEngine
 			}
 			s_pending.Clear();
 			s_started.Clear();
+			Application.LeaveLevel();
 		}
 
 		private static void SendIfLive(MonoBehaviour behaviour, string message, bool onlyIfActive)

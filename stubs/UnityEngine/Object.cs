@@ -37,11 +37,11 @@ namespace UnityEngine
 			m_destroyed = true;
 		}
 
-		// Every live component of the given type, in the order their objects were made.
+		// Every component of the given type on an active object, in the order the objects were made.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
-			foreach (GameObject gameObject in Engine.s_gameObjects)
+			foreach (GameObject gameObject in Engine.s_gameObjects.FindAll(gameObject => gameObject.active))
 			{
 				foreach (Component component in gameObject.m_components)
 				{
