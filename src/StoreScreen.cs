@@ -238,7 +238,7 @@ public class StoreScreen : UIScreen
 
     /// <summary>
     /// Respond to the screen status change - if we're on top we restore purchases and show
-    /// the level packs, otherwise we hide them.
+    /// the level packs, otherwise we hide the tab that is shown.
     /// </summary>
     /// <param name="activeStatus">the screen status, IAmBackOnTop, IGotPoppedOff, SomeoneIsOnTopOfMe or IGotPushedOn</param>
     public override void OnScreenStatusChange(eStatus activeStatus)
@@ -250,6 +250,7 @@ public class StoreScreen : UIScreen
                 // comes back later update the buttons through InternalStateUpdated.
                 Game.Instance().GetStoreKit().RestorePurchases();
                 SetState(State.LevelPacksButtonsAppear);
+                m_tabState.Text = "Boosts";
                             
                 break;
             case UIScreen.eStatus.IGotPushedOn:
@@ -257,10 +258,10 @@ public class StoreScreen : UIScreen
                 SetState(State.LevelPacksButtonsAppear);
                 break;
             case UIScreen.eStatus.SomeoneOnTopOfMe:
-                SetState(State.LevelPacksFadingOut);
+                SetState(m_currState >= State.ConsumablesFadingOut ? State.ConsumablesFadingOut : State.LevelPacksFadingOut);
                 break;
             case UIScreen.eStatus.IGotPoppedOff:
-                SetState(State.LevelPacksFadingOut);
+                SetState(m_currState >= State.ConsumablesFadingOut ? State.ConsumablesFadingOut : State.LevelPacksFadingOut);
                 break;
         }
     }
@@ -350,6 +351,8 @@ public class StoreScreen : UIScreen
             dialog.SetTitleText("Not Available in Lite Version");
             dialog.SetBodyText("The inferno pack is only available for purchase in the full game.");
             dialog.SetLayoutType(GenericDialogBox.ButtonLayout.SingleSmall);
+            dialog.GetButtonForIndex(0).m_caption.Text = "OK";
+            dialog.SetButton0Delegate(null);
             dialog.SetTinting(GenericDialogBox.Tinting.Warning);
             uiMan.PushScreen(dialog);            
         }

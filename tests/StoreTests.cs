@@ -51,6 +51,7 @@ public class StoreTests : SceneTest
 		Tap("tab");
 		Tap("magnet");
 		Assert.Contains("dialogTitle: \"Connecting...\"", Shown());
+		Assert.DoesNotContain("[magnet]", Shown());
 		m_scene.Step(30);
 		Assert.IsType<StoreScreen>(m_scene.TopScreen());
 		Assert.Contains("magnetCount: \"x0\"", Shown());
