@@ -417,8 +417,8 @@ public class GameInputManager
 
 			GameScreen.DPad dPad = gameScreen.GetDPad();
 			
-			inputState.m_axis[0] = dPad.GetDirection().x;
-			inputState.m_axisRaw[0] = dPad.GetDirection().x;
+			inputState.m_axis[(int)eAxisType.Horizontal] = dPad.GetDirection().x;
+			inputState.m_axisRaw[(int)eAxisType.Horizontal] = dPad.GetDirection().x;
 
 			inputState.m_button[(int)eButtonType.Jump] = dPad.IsJumpPressed();
 			inputState.m_button[(int)eButtonType.Inertia] = dPad.IsInertiaPressed();
