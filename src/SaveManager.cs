@@ -19,14 +19,12 @@ public class SaveManager
 	
 	public int GetCurrentControlScheme()
 	{
-		int controlScheme = PlayerPrefs.GetInt("ControlScheme", (int)ControlSchemeManager.ControlType.CT_Invalid);
-		return controlScheme;
+		return PlayerPrefs.GetInt("ControlScheme", (int)ControlSchemeManager.ControlType.CT_Invalid);
 	}
 	
 	public int GetTotalCollectableValue()
 	{
-	    int totalValue = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
-		return totalValue;
+	    return PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
 	}
 	public bool IsBonusLevelUnlocked( List<string> listIn )
 	{
@@ -62,8 +60,7 @@ public class SaveManager
 	public bool GetMuteState()
 	{
 		int retrievedIntValue = PlayerPrefs.GetInt("AudioMuted", 0);
-		bool muteState = (retrievedIntValue == 0) ? false : true;
-		return muteState;
+		return (retrievedIntValue == 0) ? false : true;
 	}
 	
 	public void ClearSaveData()

@@ -150,10 +150,7 @@ public class UIMeter
                 // Interpolates from the original start to the target. With a start of 0.2, a
                 // target of 0.8 and half the time gone, the fill shows 0.5.
                 float pctThrough = (m_currPctFillTimeMax > 0.0f) ? 1.0f - (m_fillTimer / m_currPctFillTimeMax) : 1.0f;
-                float startPercent = m_originalPercentShown;
-                float toPercent = m_percentFull;
-                float fillNow = Mathf.Lerp(startPercent, toPercent, pctThrough);
-                m_percentShown = fillNow;
+                m_percentShown = Mathf.Lerp(m_originalPercentShown, m_percentFull, pctThrough);
                 UpdatePercentShown();
 
                 if (m_fillTimer <= 0.0f)
