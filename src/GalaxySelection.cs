@@ -248,8 +248,7 @@ public class GalaxySelection : UIScreen
 		{
 			foreach (Star child in m_activeGalaxy.m_stars)
 			{
-				StarSelectButton butt = child.m_starButton;
-				butt.SetState(StarSelectButton.State.Hidden);
+				child.m_starButton.SetState(StarSelectButton.State.Hidden);
 			}
 		}
 		
@@ -389,8 +388,7 @@ public class GalaxySelection : UIScreen
 
 		foreach (Star child in m_activeGalaxy.m_stars)
 		{
-			StarSelectButton butt = child.m_starButton;
-			butt.OnUpdate(uiDT);
+			child.m_starButton.OnUpdate(uiDT);
 		}
 
 		switch (m_currState)
@@ -420,8 +418,7 @@ public class GalaxySelection : UIScreen
 			float shopButtonLerpValue = 1.0f - (m_shopButtonTimer / m_shopButtonMoveInTime);
 			Vector3 offscreenButtonPos = new Vector3(m_shopButton.transform.position.x, m_shopOffscreenPos.transform.position.y, m_shopButton.transform.position.z);
 			Vector3 onscreenButtonPos = new Vector3(offscreenButtonPos.x, m_shopButtonDestYPos, offscreenButtonPos.z);
-			Vector3 lerpedPos = Vector3.Lerp(offscreenButtonPos, onscreenButtonPos, shopButtonLerpValue);
-			m_shopButton.transform.position = lerpedPos;
+			m_shopButton.transform.position = Vector3.Lerp(offscreenButtonPos, onscreenButtonPos, shopButtonLerpValue);
 			if (m_shopButtonTimer > 0.0f)
 			{
 				haveBothTypesOfButtonsAppeared = false;
@@ -541,8 +538,7 @@ public class GalaxySelection : UIScreen
 		{
 			foreach (Star child in oldGalaxy.m_stars)
 			{
-				StarSelectButton butt = child.m_starButton;
-				butt.SetState(StarSelectButton.State.Hidden);
+				child.m_starButton.SetState(StarSelectButton.State.Hidden);
 			}
 		}
 
@@ -740,22 +736,22 @@ public class GalaxySelection : UIScreen
 	/// </summary>
 	public void NorthButtonLockedHit()
 	{
-		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToNorth, new GenericDialogResultDelegate(CheatGalaxyNorthDelegate));
+		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToNorth, CheatGalaxyNorthDelegate);
 	}
 
 	public void NorthButtonUnlockedHit()
 	{
-		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToNorth, new GenericDialogResultDelegate(CheatGalaxyNorthDelegate));
+		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToNorth, CheatGalaxyNorthDelegate);
 	}
 
 	public void SouthButtonLockedHit()
 	{
-		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToSouth, new GenericDialogResultDelegate(CheatGalaxySouthDelegate));
+		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToSouth, CheatGalaxySouthDelegate);
 	}
 
 	public void SouthButtonUnlockedHit()
 	{
-		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToSouth, new GenericDialogResultDelegate(CheatGalaxySouthDelegate));
+		AttemptToTravelToGalaxy(m_activeGalaxy.m_galaxyToSouth, CheatGalaxySouthDelegate);
 	}
 
 	/// <summary>
@@ -790,13 +786,11 @@ public class GalaxySelection : UIScreen
 				UIScreenManager screenMan = Game.Instance().GetUIScreenManager();
 				GenericDialogBox box = screenMan.m_genericDialogScreen;
 				box.SetLayoutType(buttonLayoutStyle);
-				string genericDialogTitleText = "This Galaxy Is Not Purchased";
-				box.SetTitleText(genericDialogTitleText);
-				string genericDialogBodyText = "To unlock this galaxy, you must purchase it in the store. Do you want to go to the store now?";
-				box.SetBodyText(genericDialogBodyText);
+				box.SetTitleText("This Galaxy Is Not Purchased");
+				box.SetBodyText("To unlock this galaxy, you must purchase it in the store. Do you want to go to the store now?");
 				box.SetTinting(GenericDialogBox.Tinting.Purchase);
-				box.SetButton0Delegate(new GenericDialogResultDelegate(GalaxyGoToStoreDelegate));
-				box.SetButton1Delegate(new GenericDialogResultDelegate(GalaxyNotUnlockedDialogDelegate));
+				box.SetButton0Delegate(GalaxyGoToStoreDelegate);
+				box.SetButton1Delegate(GalaxyNotUnlockedDialogDelegate);
 				if (Game.DeveloperFeaturesEnabled())
 				{	
 					box.SetButton2Delegate(cheatDelegate);
@@ -814,7 +808,7 @@ public class GalaxySelection : UIScreen
 				// delegates must all be set before the push.
 				screenMan.PushScreen(box);
 			}
-			else if (scrapToUse >= (totalJunkNeeded))
+			else if (scrapToUse >= totalJunkNeeded)
 			{
 				ActivateGalaxy(galaxy);
 			}
@@ -845,7 +839,7 @@ public class GalaxySelection : UIScreen
 											   "You have " + scrapToUse.ToString() + " pieces.";
 				box.SetBodyText(genericDialogBodyText);
 				box.SetTinting(GenericDialogBox.Tinting.Warning);
-				box.SetButton0Delegate(new GenericDialogResultDelegate(GalaxyNotUnlockedDialogDelegate));
+				box.SetButton0Delegate(GalaxyNotUnlockedDialogDelegate);
 				if (Game.DeveloperFeaturesEnabled())
 				{	
 					box.SetButton1Delegate(cheatDelegate);
@@ -986,13 +980,11 @@ public class GalaxySelection : UIScreen
 		box.SetLayoutType(GenericDialogBox.ButtonLayout.TwinLargeVertical);
 		box.SetTinting(GenericDialogBox.Tinting.Warning);
 		
-		CaptionButton firstButton = box.GetButtonForIndex(0);
-		firstButton.m_caption.Text = "Inertia Shop!";
-		CaptionButton secondButton = box.GetButtonForIndex(1);
-		secondButton.m_caption.Text = "Not Yet...";
+		box.GetButtonForIndex(0).m_caption.Text = "Inertia Shop!";
+		box.GetButtonForIndex(1).m_caption.Text = "Not Yet...";
 		
-		box.SetButton0Delegate(new GenericDialogResultDelegate(StoreReminderGoToShop));
-		box.SetButton1Delegate(new GenericDialogResultDelegate(StoreReminderNotNow));
+		box.SetButton0Delegate(StoreReminderGoToShop);
+		box.SetButton1Delegate(StoreReminderNotNow);
 		
 		screenMan.PushScreen(box);
 	}
