@@ -304,9 +304,9 @@ public class GalaxySelection : UIScreen
 		case GalaxySelection.State.Appearing:
 			// The galaxy and planet unlock checks read these same two keys. A missing key reads as
 			// 0.
-			int totalScrapValue = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
-			int totalScrapLit = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
-			m_scrapTotals.SetStats(totalScrapLit, totalScrapValue);
+			int totalFlamingScrap = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
+			int totalScrap = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
+			m_scrapTotals.SetStats(totalScrap, totalFlamingScrap);
 			m_scrapTotals.SetState(GalaxySelectScrapTotals.State.MovingOnscreen);
 			m_pauseButton.Hide(false);
 			m_crystalButton.Hide(false);
@@ -642,37 +642,37 @@ public class GalaxySelection : UIScreen
 		// The meter compares the player's total of the star's scrap type against the star's
 		// threshold. The third value is the parent galaxy's threshold when the galaxy uses the
 		// same scrap type, and 0 otherwise.
-		int totalJunkScoreLit = 0;
-		int totalJunkScoreLitThreshold = star.m_numJunkToUnlock;
-		int totalJunkScoreFlaming = 0;
+		int totalJunkScore = 0;
+		int junkThreshold = star.m_numJunkToUnlock;
+		int parentGalaxyJunkThreshold = 0;
 		if (star.m_requiresFlamingJunkToUnlock)
 		{
-			totalJunkScoreLit = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
+			totalJunkScore = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
 			if (parentGalaxy.m_requiresFlamingJunkToUnlock)
 			{
-				totalJunkScoreFlaming = parentGalaxy.m_numJunkToUnlock;
+				parentGalaxyJunkThreshold = parentGalaxy.m_numJunkToUnlock;
 			}
 			else
 			{
-				totalJunkScoreFlaming = 0;
+				parentGalaxyJunkThreshold = 0;
 			}
 		}
 		else
 		{
-			totalJunkScoreLit = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
+			totalJunkScore = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
 			if (parentGalaxy.m_requiresFlamingJunkToUnlock)
 			{
-				totalJunkScoreFlaming = 0;
+				parentGalaxyJunkThreshold = 0;
 			}
 			else
 			{
-				totalJunkScoreFlaming = parentGalaxy.m_numJunkToUnlock;
+				parentGalaxyJunkThreshold = parentGalaxy.m_numJunkToUnlock;
 			}
 		}
 
 		// Label format "3. Name", built from the world number and the star name.
 		string starName = star.m_worldNumber.ToString() + ". " + star.m_starName;
-		starButton.SetStats(this, star, starName, totalJunkScoreLitThreshold, totalJunkScoreLit, totalJunkScoreFlaming,
+		starButton.SetStats(this, star, starName, junkThreshold, totalJunkScore, parentGalaxyJunkThreshold,
 							m_starButtonScaleUpTime, m_starButtonFadeUpTime,
 							m_starButtonMeterFillUpTime, m_starButtonMeterFadeUpTime, m_starButtonMeterFadeDownTime,
 							m_starButtonMeterStartColor, m_starButtonMeterEndColor, m_starButtonMeterColorBehavior, delay);
@@ -692,37 +692,37 @@ public class GalaxySelection : UIScreen
 		}
 		else
 		{
-			int totalJunkScoreLit = 0;
-			int totalJunkScoreLitThreshold = galaxy.m_numJunkToUnlock;
-			bool isLitJunkUnlock = galaxy.m_requiresFlamingJunkToUnlock;
+			int totalJunkScore = 0;
+			int junkThreshold = galaxy.m_numJunkToUnlock;
+			bool isFlamingJunkUnlock = galaxy.m_requiresFlamingJunkToUnlock;
 
-			int totalJunkScoreFlaming = 0;
-			if (isLitJunkUnlock)
+			int activeGalaxyJunkThreshold = 0;
+			if (isFlamingJunkUnlock)
 			{
-				totalJunkScoreLit = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
+				totalJunkScore = PlayerPrefs.GetInt("TotalValueOfFlamingCollectablesSecured");
 				if (m_activeGalaxy.m_requiresFlamingJunkToUnlock)
 				{
-					totalJunkScoreFlaming = m_activeGalaxy.m_numJunkToUnlock;
+					activeGalaxyJunkThreshold = m_activeGalaxy.m_numJunkToUnlock;
 				}
 				else
 				{
-					totalJunkScoreFlaming = 0;
+					activeGalaxyJunkThreshold = 0;
 				}
 			}
 			else
 			{
-				totalJunkScoreLit = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
+				totalJunkScore = PlayerPrefs.GetInt("TotalValueOfCollectablesSecured");
 				if (m_activeGalaxy.m_requiresFlamingJunkToUnlock)
 				{
-					totalJunkScoreFlaming = 0;
+					activeGalaxyJunkThreshold = 0;
 				}
 				else
 				{
-					totalJunkScoreFlaming = m_activeGalaxy.m_numJunkToUnlock;
+					activeGalaxyJunkThreshold = m_activeGalaxy.m_numJunkToUnlock;
 				}
 			}
 			
-			button.SetStats(galaxy.name, totalJunkScoreLitThreshold, totalJunkScoreLit, totalJunkScoreFlaming,
+			button.SetStats(galaxy.name, junkThreshold, totalJunkScore, activeGalaxyJunkThreshold,
 							m_buttonScaleUpTime, m_buttonFadeUpTime,
 							m_meterFillUpTime, m_meterFadeUpTime, m_meterFadeDownTime,
 							m_meterStartColor, m_meterEndColor, m_colorBehavior);
@@ -900,37 +900,37 @@ public class GalaxySelection : UIScreen
 		Type eventType = evt.GetType();
 		if (eventType == typeof(SystemEvent_BackButtonPressed))
 		{
-			bool welcomeToBackMenuFlow = false;
+			bool backOpensPauseMenu = false;
 			switch (m_currState)
 			{
 			case GalaxySelection.State.PrepToAppear:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				break;
 			case GalaxySelection.State.Appearing:
-				welcomeToBackMenuFlow = true;
+				backOpensPauseMenu = true;
 				break;
 			case GalaxySelection.State.Idle:
-				welcomeToBackMenuFlow = true;
+				backOpensPauseMenu = true;
 				break;
 			case GalaxySelection.State.TravelingToGalaxy:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				break;
 			case GalaxySelection.State.TravelingToPlanet:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				break;
 			case GalaxySelection.State.SittingAtPlanet:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				break;
 			case GalaxySelection.State.ReturningFromPlanet:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				break;
 			default:
-				welcomeToBackMenuFlow = false;
+				backOpensPauseMenu = false;
 				Debug.LogError("Unknown/unsupported state encountered!");
 				break;
 			}
 			
-			if (welcomeToBackMenuFlow)
+			if (backOpensPauseMenu)
 			{
 				OnPauseButtonHit();
 			}
